@@ -8,7 +8,7 @@ public class SendDebug : MonoBehaviour {
     /// <summary>
     /// Only the first object found with Tag receives the message. Nothing is sent if none exists.
     /// </summary>
-    public static void Message(string[] str) {
+    public static void Message(params string[] str) {
         GameObject obj = GameObject.FindGameObjectWithTag(Tag);
         if (obj) {
             obj.SendMessage(MethodName, str);
