@@ -357,6 +357,21 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>As Unity's serializer leaves them: no public string or array field of a script is null.</summary>
+		internal static void Serialize (Component c)
+		{
+			foreach (FieldInfo f in c.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) {
+				if (f.GetValue (c) != null) {
+					continue;
+				}
+				if (f.FieldType == typeof(string)) {
+					f.SetValue (c, string.Empty);
+				} else if (f.FieldType.IsArray) {
+					f.SetValue (c, Array.CreateInstance (f.FieldType.GetElementType (), 0));
+				}
+			}
+		}
+
 		/// <summary>Takes effect at the end of the frame; the object then compares equal to null.</summary>
 		internal static void Destroy (Object obj)
 		{

@@ -87,6 +87,7 @@ namespace UnityEngine
 		{
 			c.gameObject = this;
 			components.Add (c);
+			Host.Serialize (c);
 		}
 
 		public Transform transform {
