@@ -183,16 +183,16 @@ public class CharactorStatus : MonoBehaviour
 
 		long cnt = 0;
 
-		// The last step may overrun diffTime by up to one span; for example, 150 seconds in
-		// 60-second steps replays 180.
+		// The last step replays only what is left, so the steps add up to diffTime; for example,
+		// 150 seconds in 60-second steps replays 60, 60 and 30.
 		while (cnt < diffTime) {
 			int hourTime = 0;
 
 			switch (diffType) {
 			case updateParametersFromDiffTimeType.Started:
-				// Each step reads the wall-clock hour reached at that point, so the night hours
-				// that stop weight loss are honoured during replay.
-				hourTime = savedTimeManager.GetStartedDateTimeHour (cnt);
+				// Each step reads the wall-clock hour reached at that point of the absence, which
+				// runs from the saved time, so the night hours that stop weight loss are honoured.
+				hourTime = savedTimeManager.GetSavedDateTimeHour (cnt);
 				break;
 			case updateParametersFromDiffTimeType.Paused:
 				hourTime = savedTimeManager.GetPausedTimeHour (cnt);
@@ -201,7 +201,7 @@ public class CharactorStatus : MonoBehaviour
 				break;
 			}
 
-			UpdateParameters (span, hourTime);
+			UpdateParameters (diffTime - cnt < span ? diffTime - cnt : span, hourTime);
 
 			cnt += span;
 		}

@@ -343,6 +343,7 @@ public class DebugMenuAction : MonoBehaviour {
 	 * マグロ移動 食べるモード.
 	 */
 	public void ChangeTunaMoveAte() {
+		tunaMoveManager.SetAteStart();
 	}
 
 	/**
