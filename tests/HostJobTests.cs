@@ -184,7 +184,7 @@ public class HostJobTests : EngineTest
 		AutoLock autoLock = button.AddComponent<AutoLock> ();
 		BlockIndicator blocks = Make ("Blocks", null).AddComponent<BlockIndicator> ();
 		blocks.indicators = new GameObject[] { Make ("B1", blocks.gameObject), Make ("B2", blocks.gameObject), Make ("B3", blocks.gameObject) };
-		blocks.SpriteColors = new Color[] { new Color (1f, 0f, 0f), new Color (0f, 1f, 0f), new Color (0f, 0f, 1f) };
+		blocks.SpriteColors = new Color[] { new Color (1f, 0f, 0f, 1f), new Color (0f, 1f, 0f, 1f), new Color (0f, 0f, 1f, 1f) };
 		blocks.indicators [2].AddComponent<UISprite> ();
 		SimpleToggle toggle = Make ("Toggle", null).AddComponent<SimpleToggle> ();
 		ToggleActiveLinkage linkage = toggle.gameObject.AddComponent<ToggleActiveLinkage> ();
@@ -209,7 +209,7 @@ public class HostJobTests : EngineTest
 		blocks.SetValue (3);
 		Frames (1);
 		Assert.True (blocks.indicators [2].activeSelf);
-		Assert.Equal (new Color (0f, 0f, 1f), blocks.indicators [2].GetComponent<UISprite> ().color);
+		Assert.Equal (new Color (0f, 0f, 1f, 1f), blocks.indicators [2].GetComponent<UISprite> ().color);
 		blocks.indicatorType = BlockIndicator.type.Switching;
 		blocks.SetValue (2);
 		Frames (1);

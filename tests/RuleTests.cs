@@ -262,7 +262,7 @@ public class RuleTests : EngineTest
 		BlockIndicator blocks = Make ("Blocks", null).AddComponent<BlockIndicator> ();
 		blocks.indicators = new GameObject[] { Make ("B1", blocks.gameObject), Make ("B2", blocks.gameObject) };
 		blocks.indicators [1].AddComponent<UISprite> ();
-		blocks.SpriteColors = new Color[] { new Color (1f, 0f, 0f) };
+		blocks.SpriteColors = new Color[] { new Color (1f, 0f, 0f, 1f) };
 		Host.Load (blocks.gameObject);
 		blocks.SetValue (9);
 		Frames (1);

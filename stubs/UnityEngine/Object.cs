@@ -73,10 +73,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object")
-		{
-		}
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -181,10 +177,6 @@ namespace UnityEngine
 			get { return gameObject.transform; }
 		}
 
-		public string tag {
-			get { return gameObject.tag; }
-		}
-
 		public bool CompareTag (string tag)
 		{
 			return gameObject.CompareTag (tag);
@@ -204,7 +196,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 	}
 
 	public class Behaviour : Component
@@ -316,7 +307,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler (value); }
 		}
 
 		public Vector3 up {
