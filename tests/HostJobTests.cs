@@ -320,14 +320,14 @@ public class HostJobTests : EngineTest
 		Assert.Equal (new Vector3 (2f, 2f, 2f), ui.transform.localScale);
 	}
 
-	static void Swipe (GameObject target, float dx, float dy)
+	internal static void Swipe (GameObject target, float dx, float dy)
 	{
 		Host.Press (target, new Vector2 (300f, 300f));
 		Host.Release (target, new Vector2 (300f + dx, 300f + dy));
 		Frames (1);
 	}
 
-	static KonamiCommand BuildKonami ()
+	internal static KonamiCommand BuildKonami ()
 	{
 		KonamiCommand konami = Make ("Secret", null).AddComponent<KonamiCommand> ();
 		konami.gameObject.AddComponent<SimpleToggle> ();

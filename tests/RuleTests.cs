@@ -205,27 +205,20 @@ public class RuleTests : EngineTest
 	[Fact]
 	public void SecretSwipeStartsOverOnAWrongSwipeAndIgnoresAShortOne ()
 	{
-		KonamiCommand konami = Make ("Secret", null).AddComponent<KonamiCommand> ();
-		konami.gameObject.AddComponent<SimpleToggle> ();
-		konami.defaultDistance = 50f;
-		Host.Load (konami.gameObject);
+		KonamiCommand konami = HostJobTests.BuildKonami ();
 		float[][] swipes = {
 			new[] { 0f, 100f }, new[] { 0f, 10f }, new[] { 0f, 100f }, new[] { 0f, -100f }, new[] { 0f, -100f },
 			new[] { -100f, 0f }, new[] { 100f, 0f }, new[] { -100f, 0f }, new[] { 100f, 0f }
 		};
 		foreach (float[] swipe in swipes) {
-			Host.Press (konami.gameObject, new Vector2 (300f, 300f));
-			Host.Release (konami.gameObject, new Vector2 (300f + swipe [0], 300f + swipe [1]));
-			Frames (1);
+			HostJobTests.Swipe (konami.gameObject, swipe [0], swipe [1]);
 		}
 		Assert.True (konami.simpleToggle.isChecked);
 
 		konami.simpleToggle.passive ();
 		swipes [1] = new[] { 100f, 0f };
 		foreach (float[] swipe in swipes) {
-			Host.Press (konami.gameObject, new Vector2 (300f, 300f));
-			Host.Release (konami.gameObject, new Vector2 (300f + swipe [0], 300f + swipe [1]));
-			Frames (1);
+			HostJobTests.Swipe (konami.gameObject, swipe [0], swipe [1]);
 		}
 		Assert.False (konami.simpleToggle.isChecked);
 	}
