@@ -100,7 +100,7 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 					
 					int i = 0;
 					foreach(ParticleSystem.Particle p in particles) {
-						Vector3 dist = p.position - particlesystem.transform.position;
+						Vector3 dist = p.position + particlesystem.transform.position;
 						
 						Diff = Vector3.Distance(camera.transform.position, dist);
 						Result = Processing(Diff);

@@ -300,4 +300,30 @@ public class RuleTests : EngineTest
 		Assert.Equal (50f, RenderSettings.fogEndDistance);
 		Assert.Equal ("50.00", debug.fogEndDistanceLabel.text);
 	}
+
+	[Fact]
+	public void ParticlesModeMeasuresEachParticleWhereItIsInTheWorld ()
+	{
+		GameObject cameraObject = Make ("MainCamera", null, 0f, 0f, 12f);
+		cameraObject.tag = "MainCamera";
+		GameObject sparks = Make ("Sparks", null, 0f, 0f, 10f);
+		ParticleSystem system = sparks.AddComponent<ParticleSystem> ();
+		system.maxParticles = 1;
+		ToggleParticleSystemWithDistance hider = sparks.AddComponent<ToggleParticleSystemWithDistance> ();
+		hider.toggleTarget = ToggleParticleSystemWithDistance.ParticleTarget.Particles;
+		hider.distance = 5f;
+		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[1];
+		particles [0].lifetime = 1f;
+		particles [0].color = new Color32 (255, 255, 255, 200);
+		system.SetParticles (particles, 1);
+		Host.Load (cameraObject, sparks);
+		Frames (1);
+		system.GetParticles (particles);
+		Assert.Equal (0, particles [0].color.a);
+
+		cameraObject.transform.position = new Vector3 (0f, 0f, 25f);
+		Frames (1);
+		system.GetParticles (particles);
+		Assert.Equal (200, particles [0].color.a);
+	}
 }
