@@ -180,6 +180,8 @@ public class MainScene
 		cameraTransition.TargetPosition = cameraPoint;
 		cameraTransition.TargetRotate = spawn;
 		mainCamera.AddComponent<AdlantisInterstitial> ().enabled = false;
+		mainCamera.AddComponent<DelayFOV> ();
+		mainCamera.AddComponent<BlurEffect> ().enabled = false;
 
 		// ConstTuna with the fish prefabs in TunaType order and the food prefabs.
 		constTuna = Root ("ConstTuna").AddComponent<ConstTuna> ();
@@ -227,7 +229,8 @@ public class MainScene
 		menuShipping = Button ("MenuShipping", ui);
 		menuBook = Button ("MenuBook", ui);
 		menuHelp = Button ("MenuHelp", ui);
-		SimpleToggle helpToggle = Window ("HelpToggle", ui, Make ("HelpWindow", ui));
+		GameObject helpWindow = Make ("HelpWindow", ui);
+		SimpleToggle helpToggle = Window ("HelpToggle", ui, helpWindow);
 		foodMenu = Make ("FoodMenu", ui);
 		SimpleToggle foodMenuToggle = Window ("FoodMenuToggle", ui, foodMenu);
 		GameObject gotoLove = Make ("GotoLoveTrigger", ui);
@@ -351,6 +354,12 @@ public class MainScene
 		BuildShipping (music, ui, spawn);
 		BuildBook ();
 		BuildCoins ();
+		GameObject ad = BuildAds (mainCamera, ui);
+		DelayTransition controller = BuildCameraController (ui);
+		RotateAround orbit = BuildMovingThings (targetFree, mainCamera);
+		BuildMenuWidgets (ui, ad);
+		BuildHelp (helpWindow, mainCamera);
+		BuildDebug (cameraTransition, controller, orbit);
 	}
 
 	void BuildShipping (GameObject music, GameObject ui, GameObject spawn)
@@ -447,5 +456,200 @@ public class MainScene
 		tabeneCoin.addSE = Audio ("CoinSE", machine);
 		tabeneCoin.bombMin = new Vector3 (-1f, 2f, -1f);
 		tabeneCoin.bombMax = new Vector3 (1f, 4f, 1f);
+	}
+
+	GameObject BuildAds (GameObject mainCamera, GameObject ui)
+	{
+		// The ad list comes from AD_SOURCE, else from the list shipped beside the example.
+		GameObject board = Root ("AdBoard", 6f, 2f, 4f);
+		board.AddComponent<Renderer> ();
+		GameObject adObject = Root ("Ad", 6f, 2f, 4f);
+		adObject.AddComponent<BoxCollider> ();
+		Ad ad = adObject.AddComponent<Ad> ();
+		ad.Target = board;
+		ad.GetSource = System.Environment.GetEnvironmentVariable ("AD_SOURCE") ?? "ads-%PLATFORM%.json";
+		adObject.AddComponent<TestCode> ();
+
+		TunaAd tunaAd = Root ("TunaAd", 6f, 2f, 4f).AddComponent<TunaAd> ();
+		tunaAd.gameObject.AddComponent<BoxCollider> ();
+		tunaAd.FOV = 30f;
+		tunaAd.URL = "https://example.com/board";
+		tunaAd.mainCamera = mainCamera.camera;
+		tunaAd.rotateTarget = board;
+		tunaAd.canceler = Inactive (Make ("TunaAdCanceler", ui));
+
+		Make ("Share", ui).AddComponent<AndroidTextIntent> ();
+		return adObject;
+	}
+
+	/// <summary>Drags turn the pivot whose point the controller camera follows; tilts turn that camera.</summary>
+	DelayTransition BuildCameraController (GameObject ui)
+	{
+		GameObject pivot = Root ("ControllerPivot");
+		GameObject point = Make ("ControllerPoint", pivot, 0f, 2f, -8f);
+		GameObject controller = Root ("ControllerCamera", 0f, 2f, -8f);
+		controller.AddComponent<Camera> ();
+		DelayTransition follow = controller.AddComponent<DelayTransition> ();
+		follow.TargetPosition = point;
+		follow.TargetRotate = pivot;
+		controller.AddComponent<GyroscopeControll> ().CameraObject = controller;
+		for (int i = 0; i < 2; i++) {
+			GameObject sub = Make ("SubCamera" + (i + 1), controller, 2f * i - 1f, 0f, 0f);
+			sub.tag = "SubCamera";
+			sub.AddComponent<Camera> ();
+		}
+
+		GameObject area = Make ("DragController", ui);
+		area.AddComponent<BoxCollider> ();
+		area.AddComponent<DragController> ().targetObject = pivot;
+		return follow;
+	}
+
+	/// <summary>The orbit carries the bubbles, so they come near the main camera and go far from it.</summary>
+	RotateAround BuildMovingThings (GameObject centre, GameObject mainCamera)
+	{
+		RotateAround orbit = Root ("RotateAround", 0f, 0f, -12f).AddComponent<RotateAround> ();
+		orbit.aroundTarget = centre;
+		TunaRotateRand rand = orbit.gameObject.AddComponent<TunaRotateRand> ();
+		rand.rotateAround = orbit;
+		rand.randMin = 20f;
+		rand.randMax = 40f;
+		rand.workFirst = true;
+
+		Particles ("EnableParticleSystemWithDistance", orbit.gameObject).gameObject.AddComponent<EnableParticleSystemWithDistance> ().distance = 10f;
+		ToggleParticleSystemWithDistance emitter = Particles ("ToggleParticleSystemWithDistance", orbit.gameObject).gameObject.AddComponent<ToggleParticleSystemWithDistance> ();
+		emitter.distance = 10f;
+		ParticleSystem bubbles = Particles ("BubbleParticles", orbit.gameObject);
+		bubbles.maxParticles = 3;
+		ParticleSystem.Particle[] held = new ParticleSystem.Particle[3];
+		for (int i = 0; i < 3; i++) {
+			held [i].position = new Vector3 (0f, 0f, 4f * i - 4f);
+			held [i].lifetime = 5f;
+			held [i].color = new Color32 (255, 255, 255, 255);
+		}
+		bubbles.SetParticles (held, 3);
+		ToggleParticleSystemWithDistance hider = bubbles.gameObject.AddComponent<ToggleParticleSystemWithDistance> ();
+		hider.toggleTarget = ToggleParticleSystemWithDistance.ParticleTarget.Particles;
+		hider.distance = 6f;
+
+		TeleportationAround jumper = Root ("TeleportationAround").AddComponent<TeleportationAround> ();
+		jumper.AroundTarget = centre;
+		jumper.TeleportationMin = new Vector3 (-3f, -1f, -3f);
+		jumper.TeleportationMax = new Vector3 (3f, 1f, 3f);
+		Root ("StaticTransition", 0f, 5f, 10f).AddComponent<StaticTransition> ().TargetRotate = mainCamera;
+
+		GameObject tapTarget = Root ("TapTarget");
+		tapTarget.AddComponent<BoxCollider> ();
+		tapTarget.AddComponent<ParticleSystem> ();
+		GameObject tapArea = Root ("TapEnable");
+		tapArea.AddComponent<BoxCollider> ();
+		TapEnable tap = tapArea.AddComponent<TapEnable> ();
+		tap.dragTarget = tapTarget;
+		tap.actionTypes = new TapEnable.ActionType[] { TapEnable.ActionType.Press, TapEnable.ActionType.Drag };
+		return orbit;
+	}
+
+	void BuildMenuWidgets (GameObject ui, GameObject ad)
+	{
+		UILabel hint = Label ("DefaultDisabled", ui);
+		hint.text = "Tap the fish";
+		hint.gameObject.AddComponent<TweenAlpha> ();
+		hint.gameObject.AddComponent<DefaultDisabled> ();
+		GameObject notify = Make ("FinishedNotify", ui);
+		notify.AddComponent<BoxCollider> ();
+		notify.AddComponent<UISprite> ();
+		notify.AddComponent<FinishedNotify> ().DefaultDisableCollider = true;
+		// UISetLib puts the windows that it loads under Panel, which the scene keeps off until Awake.
+		GameObject panel = Inactive (Root ("Panel"));
+		Make ("AwakeEnableGameobjects", ui).AddComponent<AwakeEnableGameobjects> ().gameObjects = new GameObject[] { panel };
+		Make ("ColliderSendMessage", ui).AddComponent<ColliderSendMessage> ().target = ad;
+		Make ("SelectFoods", ui).AddComponent<SelectFoods> ();
+	}
+
+	void BuildHelp (GameObject helpWindow, GameObject mainCamera)
+	{
+		helpWindow.AddComponent<ToggleBlurEffectLinkage> ().mainCameraBlurEffect = mainCamera.GetComponent<BlurEffect> ();
+		PageSlider slider = Make ("PageSlider", helpWindow).AddComponent<PageSlider> ();
+		slider.Pages = new GameObject[3];
+		for (int i = 0; i < 3; i++) {
+			slider.Pages [i] = Make ("HelpPage" + (i + 1), slider.gameObject);
+			slider.Pages [i].SetActive (i == 0);
+		}
+		slider.LeftToRight = Tween<TweenPosition> ("LeftToRight", slider.gameObject);
+		slider.RightToLeft = Tween<TweenPosition> ("RightToLeft", slider.gameObject);
+	}
+
+	static UISlider Slider (string name, GameObject parent, DebugMenuAction debug, string method)
+	{
+		UISlider slider = Make (name, parent).AddComponent<UISlider> ();
+		slider.onChange.Add (new EventDelegate (debug, method));
+		return slider;
+	}
+
+	static UIToggle Toggle (string name, GameObject parent, DebugMenuAction debug, string method)
+	{
+		UIToggle toggle = Make (name, parent).AddComponent<UIToggle> ();
+		toggle.onChange.Add (new EventDelegate (debug, method));
+		return toggle;
+	}
+
+	/// <summary>The secret swipe opens the debug menu; its sliders and toggles call the menu through onChange.</summary>
+	void BuildDebug (DelayTransition cameraTransition, DelayTransition controller, RotateAround orbit)
+	{
+		GameObject overlay = Root ("OutputDebugPrintLabel");
+		overlay.tag = "DebugPrint";
+		OutputDebugPrintLabel print = overlay.AddComponent<OutputDebugPrintLabel> ();
+		print.ShowFPS = true;
+
+		GameObject root = Root ("Debug");
+		GameObject menu = Make ("DebugMenu", root);
+		GameObject swipeArea = Make ("KonamiCommand", root);
+		swipeArea.AddComponent<BoxCollider> ();
+		KonamiCommand konami = swipeArea.AddComponent<KonamiCommand> ();
+		konami.defaultDistance = 50f;
+		konami.simpleToggle = Window ("DebugMenuToggle", root, menu);
+
+		DebugMenuAction debug = Make ("DebugMenuAction", menu).AddComponent<DebugMenuAction> ();
+		GameObject d = debug.gameObject;
+		debug.mainCameraDelayTransition = cameraTransition;
+		debug.toggleMainCameraDelayTransition = Toggle ("MainCameraLookAtToggle", d, debug, "ToggleCameraDelayTransition");
+		debug.outputDebugPrintLabel = print;
+		debug.toggleOutputDebugPrintLabel = Toggle ("OverlayToggle", d, debug, "ToggleOutputDebugPrintLabelIsEnable");
+		debug.toggleSubCamera = Toggle ("SubCameraToggle", d, debug, "ToggleSubCamera");
+		debug.toggleSubCamera.startsActive = true;
+		Toggle ("FogToggle", d, debug, "ToggleFog");
+		debug.fogStartDistanceSlider = Slider ("FogStartSlider", d, debug, "SliderFogStartDistance");
+		debug.fogStartDistanceLabel = Label ("FogStartLabel", d);
+		debug.fogEndDistanceSlider = Slider ("FogEndSlider", d, debug, "SliderFogEndDistance");
+		debug.fogEndDistanceLabel = Label ("FogEndLabel", d);
+		debug.mainCameraLookSpeedSlider = Slider ("LookSpeedSlider", d, debug, "SliderCameraDelayTransition");
+		debug.mainCameraLookSpeedLabel = Label ("LookSpeedLabel", d);
+		debug.mainCameraLookSpeedValue = cameraTransition;
+		debug.mainCameraFieldOfView = cameraTransition.camera;
+		debug.mainCameraFieldOfViewSlider = Slider ("FieldOfViewSlider", d, debug, "SliderMainCameraFieldOfView");
+		debug.mainCameraFieldOfViewLabel = Label ("FieldOfViewLabel", d);
+		debug.targetRotateSpeedSlider = Slider ("RotateSpeedSlider", d, debug, "SliderTunaRotateSpeed");
+		debug.targetRotateSpeedLabel = Label ("RotateSpeedLabel", d);
+		debug.targetRotateSpeedValue = orbit;
+		debug.contorollerLookSpeedSlider = Slider ("ControllerLookSpeedSlider", d, debug, "SliderContorollerLookSpeed");
+		debug.contorollerLookSpeedLabel = Label ("ControllerLookSpeedLabel", d);
+		debug.contorollerLookSpeedValue = controller;
+		debug.contorollerMoveSpeedSlider = Slider ("ControllerMoveSpeedSlider", d, debug, "SliderContorollerMoveSpeed");
+		debug.contorollerMoveSpeedLabel = Label ("ControllerMoveSpeedLabel", d);
+		debug.contorollerMoveSpeedValue = controller;
+		debug.tunatypeDebugValueRange = Make ("ValueRange", d).AddComponent<ValueRange> ();
+		debug.tunatypeCharactorStatus = charactorStatus;
+		debug.tunatypeValue = Label ("TunaTypeLabel", d);
+		debug.tunatypeCountObject = constTuna;
+		debug.tunaMoveManager = tunaMoveManager;
+		debug.charactorStatusMoneyValue = Label ("MoneyValue", d);
+		debug.charactorStatusWeightValue = Label ("WeightValue", d);
+		debug.charactorStatusRareValue = Label ("RareValue", d);
+		debug.charactorStatusLeftUntilTheEvolution = Label ("LeftUntilTheEvolution", d);
+		debug.charactorStatusBaitCount = Label ("BaitCount", d);
+		debug.charactorStatusStemma = Label ("Stemma", d);
+
+		DebugChangePage pages = Make ("DebugChangePage", menu).AddComponent<DebugChangePage> ();
+		pages.pages = new GameObject[] { Make ("DebugPage1", pages.gameObject), Make ("DebugPage2", pages.gameObject) };
 	}
 }

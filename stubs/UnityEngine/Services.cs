@@ -147,7 +147,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Fetches at once when made: http and https through HttpClient, file:// from disk.</summary>
+	/// <summary>
+	/// Fetches at once when made: http and https through HttpClient, file:// from disk; a relative
+	/// URL names a file in the program's folder.
+	/// </summary>
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient ();
@@ -158,7 +161,7 @@ namespace UnityEngine
 		public WWW (string url)
 		{
 			try {
-				Uri uri = new Uri (url);
+				Uri uri = new Uri (new Uri (AppContext.BaseDirectory), url);
 				if (uri.IsFile) {
 					bytes = File.ReadAllBytes (uri.LocalPath);
 				} else {
