@@ -17,6 +17,7 @@ public abstract class EngineTest : IDisposable
 	protected EngineTest ()
 	{
 		Environment.SetEnvironmentVariable ("PLAYERPREFS_PATH", prefsPath);
+		Environment.SetEnvironmentVariable ("AD_SOURCE", null);
 		Host.Reset ();
 	}
 
@@ -57,6 +58,12 @@ public abstract class EngineTest : IDisposable
 		}
 		g.transform.localPosition = new Vector3 (x, y, z);
 		return g;
+	}
+
+	/// <summary>That script of the active object of that name.</summary>
+	protected static T Find<T> (string name) where T : class
+	{
+		return GameObject.Find (name).GetComponent<T> ();
 	}
 
 	protected static List<GameObject> Children (GameObject parent)

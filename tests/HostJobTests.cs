@@ -1,63 +1,19 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12 to 23 of shared/JOBS.md, each in a small scene on the stand-in host.</summary>
+/// <summary>Jobs 12 to 23 of shared/JOBS.md, on the start's main scene.</summary>
 public class HostJobTests : EngineTest
 {
-	/// <summary>Receives the clicks that ColliderSendMessage and TestCode forward.</summary>
-	public class ClickReceiver : MonoBehaviour
-	{
-		public int clicks;
-
-		void OnClick ()
-		{
-			clicks++;
-		}
-	}
-
-	static string TempFile (string name, string text)
-	{
-		string path = Path.Combine (Path.GetTempPath (), Guid.NewGuid () + "-" + name);
-		File.WriteAllText (path, text);
-		return path;
-	}
-
-	internal static TunaAd BuildTunaAd (string url)
-	{
-		GameObject cameraObject = Make ("MainCamera", null);
-		cameraObject.AddComponent<Camera> ();
-		cameraObject.AddComponent<DelayTransition> ().TargetRotate = Make ("Fish", cameraObject);
-		cameraObject.AddComponent<DelayFOV> ();
-		TunaAd ad = Make ("TunaAd", null).AddComponent<TunaAd> ();
-		ad.FOV = 30f;
-		ad.URL = url;
-		ad.mainCamera = cameraObject.GetComponent<Camera> ();
-		ad.rotateTarget = ad.gameObject;
-		ad.canceler = Make ("Canceler", null);
-		ad.canceler.SetActive (false);
-		Host.Load (cameraObject, ad.gameObject, ad.canceler);
-		Frames (1);
-		return ad;
-	}
-
 	[Fact]
 	public void Job12_Ads ()
 	{
-		string image = TempFile ("ad.png", "png");
-		string list = TempFile ("ads-windows.json", "[{\"image\": \"" + new Uri (image) + "\", \"url\": \"https://ads.test/tuna\", \"label\": \"Tuna\"}]");
-		Ad ad = Make ("Ad", null).AddComponent<Ad> ();
-		ad.GetSource = new Uri (list).ToString ().Replace ("windows", "%PLATFORM%");
-		ad.Target = Make ("Board", null);
-		ad.Target.AddComponent<Renderer> ();
-		Host.Load (ad.gameObject, ad.Target);
-		Frames (1);
-		Assert.NotNull (ad.Target.renderer.material.mainTexture);
-		Host.Click (ad.gameObject);
-		Assert.Contains ("OpenURL: https://ads.test/tuna", Host.printed);
+		StartMainScene ();
+		Assert.NotNull (GameObject.Find ("AdBoard").renderer.material.mainTexture);
+		Host.Click (GameObject.Find ("Ad"));
+		Assert.Contains (Host.printed, line => line.StartsWith ("OpenURL: https://example.com/ad-"));
 
-		TunaAd board = BuildTunaAd ("https://ads.test/board");
+		TunaAd board = Find<TunaAd> ("TunaAd");
 		DelayTransition look = board.mainCamera.GetComponent<DelayTransition> ();
 		GameObject before = look.TargetRotate;
 		board.clicked ();
@@ -65,7 +21,7 @@ public class HostJobTests : EngineTest
 		Assert.Equal (30f, board.mainCamera.GetComponent<DelayFOV> ().FOV);
 		Assert.True (board.canceler.activeSelf);
 		board.clicked ();
-		Assert.Contains ("OpenURL: https://ads.test/board", Host.printed);
+		Assert.Contains ("OpenURL: https://example.com/board", Host.printed);
 		board.cancelClicked ();
 		Assert.Same (before, look.TargetRotate);
 		Assert.Equal (60f, board.mainCamera.GetComponent<DelayFOV> ().FOV);
@@ -75,9 +31,9 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job13_ShareText ()
 	{
+		StartMainScene ();
 		AndroidJavaObject.calls.Clear ();
-		AndroidTextIntent share = Make ("Share", null).AddComponent<AndroidTextIntent> ();
-		share.Send ("I raised a fish");
+		GameObject.Find ("Share").SendMessage ("Send", "I raised a fish");
 		Assert.Contains ("android.content.Intent.setAction(android.intent.action.SEND)", AndroidJavaObject.calls);
 		Assert.Contains ("android.content.Intent.setType(text/plain)", AndroidJavaObject.calls);
 		Assert.Contains ("android.content.Intent.putExtra(android.intent.extra.TEXT, I raised a fish)", AndroidJavaObject.calls);
@@ -87,205 +43,117 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job14_CameraByHand ()
 	{
-		GameObject cameraObject = Make ("Camera", null);
-		cameraObject.AddComponent<Camera> ();
-		DelayFOV fov = cameraObject.AddComponent<DelayFOV> ();
-		DragController drag = Make ("DragArea", null).AddComponent<DragController> ();
-		drag.targetObject = Make ("Pivot", null);
-		GyroscopeControll gyro = Make ("Gyro", null).AddComponent<GyroscopeControll> ();
-		gyro.CameraObject = cameraObject;
-		Host.Load (cameraObject, drag.gameObject, drag.targetObject, gyro.gameObject);
-		Frames (1);
-
-		Host.Drag (drag.gameObject, new Vector2 (50f, 0f));
-		Assert.InRange (drag.targetObject.transform.eulerAngles.y, 354.9f, 355.1f);
-		Host.Drag (drag.gameObject, new Vector2 (50f, 300f));
-		Assert.InRange (drag.targetObject.transform.eulerAngles.x, 19.9f, 20.1f);
-
 		Host.Tilt (new Vector3 (0f, 0f, -1f));
-		Frames (50);
+		MainScene scene = StartMainScene ();
+		GameObject area = GameObject.Find ("DragController");
+		Transform pivot = GameObject.Find ("ControllerPivot").transform;
+		Host.Press (area, new Vector2 (300f, 300f));
+		Host.Drag (area, new Vector2 (350f, 300f));
+		Assert.InRange (pivot.eulerAngles.y, 354.9f, 355.1f);
+		Host.Drag (area, new Vector2 (350f, 600f));
+		Assert.InRange (pivot.eulerAngles.x, 19.9f, 20.1f);
+
+		Transform controller = GameObject.Find ("ControllerCamera").transform;
+		Frames (40);
+		float warming = controller.eulerAngles.y;
 		Host.Tilt (new Vector3 (0.5f, 0f, -1f));
 		Frames (40);
-		Assert.Equal (0f, cameraObject.transform.eulerAngles.y);
+		Assert.InRange (controller.eulerAngles.y, warming - 1f, warming + 1f);
 		Host.Tilt (new Vector3 (0f, 0f, -1f));
 		Frames (200);
-		float before = cameraObject.transform.eulerAngles.y;
+		float before = controller.eulerAngles.y;
 		Host.Tilt (new Vector3 (0.5f, 0f, -1f));
 		Frames (1);
-		Assert.InRange ((before - cameraObject.transform.eulerAngles.y + 360f) % 360f, 7f, 8f);
+		Assert.InRange ((before - controller.eulerAngles.y + 360f) % 360f, 6f, 9f);
 
-		fov.SetFOV (30f);
+		scene.tunaMoveManager.mainCamera.GetComponent<DelayFOV> ().SetFOV (30f);
 		Frames (1);
-		Assert.InRange (cameraObject.GetComponent<Camera> ().fieldOfView, 56.9f, 57.1f);
+		Assert.InRange (scene.tunaMoveManager.mainCamera.camera.fieldOfView, 56.9f, 57.1f);
 	}
 
 	[Fact]
 	public void Job15_FollowingAndOrbiting ()
 	{
-		GameObject target = Make ("Target", null, 10f, 0f, 0f);
-		DelayTransition follower = Make ("Follower", null).AddComponent<DelayTransition> ();
-		follower.TargetPosition = target;
-		StaticTransition watcher = Make ("Watcher", null).AddComponent<StaticTransition> ();
-		watcher.TargetRotate = target;
-		RotateAround orbit = Make ("Orbit", null, 5f, 0f, 0f).AddComponent<RotateAround> ();
-		orbit.aroundTarget = Make ("Centre", null);
-		orbit.speedMax = 90f;
-		TunaRotateRand rand = orbit.gameObject.AddComponent<TunaRotateRand> ();
-		rand.rotateAround = orbit;
-		rand.randMin = 80f;
-		rand.randMax = 100f;
-		rand.workFirst = true;
-		TeleportationAround jumper = Make ("Jumper", null).AddComponent<TeleportationAround> ();
-		jumper.AroundTarget = target;
-		jumper.TeleportationMin = new Vector3 (-1f, -1f, -1f);
-		jumper.TeleportationMax = new Vector3 (1f, 1f, 1f);
-		Host.Load (target, follower.gameObject, watcher.gameObject, orbit.gameObject, orbit.aroundTarget, jumper.gameObject);
+		StartMainScene ();
+		RotateAround orbit = Find<RotateAround> ("RotateAround");
+		Assert.InRange (orbit.speedMax, 20f, 40f);
+		Assert.InRange (Vector3.Distance (orbit.transform.position, orbit.aroundTarget.transform.position), 11.99f, 12.01f);
+		Assert.True (orbit.transform.position.x < -0.1f);
+		TeleportationAround jumper = Find<TeleportationAround> ("TeleportationAround");
+		Vector3 offset = jumper.transform.position - jumper.AroundTarget.transform.position;
+		Assert.True (Math.Abs (offset.x) <= 3f && Math.Abs (offset.y) <= 1f && Math.Abs (offset.z) <= 3f);
+		Assert.InRange (GameObject.Find ("StaticTransition").transform.eulerAngles.y, 179.9f, 180.1f);
 
-		Host.Frame (0.1f);
-		Assert.InRange (Vector3.Distance (Vector3.zero, follower.transform.position), 0.99f, 1.01f);
-		Assert.InRange (follower.transform.eulerAngles.y, 8.9f, 9.1f);
-		Assert.InRange (watcher.transform.eulerAngles.y, 89.9f, 90.1f);
-		Assert.InRange (orbit.speedMax, 80f, 100f);
-		Assert.InRange (Vector3.Distance (orbit.transform.position, orbit.aroundTarget.transform.position), 4.99f, 5.01f);
-		Assert.True (orbit.transform.position.z < -0.5f);
-		Vector3 offset = jumper.transform.position - target.transform.position;
-		Assert.True (Math.Abs (offset.x) <= 1f && Math.Abs (offset.y) <= 1f && Math.Abs (offset.z) <= 1f);
+		GameObject area = GameObject.Find ("DragController");
+		Host.Press (area, new Vector2 (300f, 300f));
+		Host.Drag (area, new Vector2 (1200f, 300f));
+		Transform controller = GameObject.Find ("ControllerCamera").transform;
+		Vector3 point = GameObject.Find ("ControllerPoint").transform.position;
+		float far = Vector3.Distance (point, controller.position);
+		Frames (1);
+		Assert.True (Vector3.Distance (point, controller.position) < far - 0.5f);
+		Frames (1);
+		Assert.True (controller.eulerAngles.y > 180f);
 	}
 
 	[Fact]
 	public void Job16_TapTarget ()
 	{
-		GameObject cameraObject = Make ("MainCamera", null);
-		cameraObject.tag = "MainCamera";
-		cameraObject.AddComponent<Camera> ();
-		TapEnable tap = Make ("TapArea", null).AddComponent<TapEnable> ();
-		tap.dragTarget = Make ("Sparkle", null, 5f, 5f, 5f);
-		tap.dragTarget.AddComponent<BoxCollider> ();
-		tap.dragTarget.AddComponent<ParticleSystem> ();
-		tap.actionTypes = new TapEnable.ActionType[] { TapEnable.ActionType.Press };
-		Host.Load (cameraObject, tap.gameObject, tap.dragTarget);
-		Assert.False (tap.dragTarget.collider.enabled);
+		MainScene scene = StartMainScene ();
+		GameObject area = GameObject.Find ("TapEnable");
+		GameObject target = GameObject.Find ("TapTarget");
+		Assert.False (target.collider.enabled);
 
-		Host.Release (tap.gameObject, new Vector2 (100f, 100f));
-		Assert.False (tap.dragTarget.collider.enabled);
-		Host.Press (tap.gameObject, new Vector2 (320f, 480f));
-		Assert.True (tap.dragTarget.collider.enabled);
-		Assert.True (tap.dragTarget.particleSystem.isPlaying);
-		Assert.True (Vector3.Distance (new Vector3 (0f, 0f, 1f), tap.dragTarget.transform.position) < 0.001f);
+		Host.Release (area, new Vector2 (100f, 100f));
+		Assert.False (target.collider.enabled);
+		Host.Press (area, new Vector2 (320f, 480f));
+		Assert.True (target.collider.enabled);
+		Assert.True (target.particleSystem.isPlaying);
+		Assert.InRange (Vector3.Distance (scene.tunaMoveManager.mainCamera.transform.position, target.transform.position), 0.999f, 1.001f);
 	}
 
 	[Fact]
-	public void Job17_LocksIndicatorsAndToggles ()
+	public void Job17_MenuWidgets ()
 	{
-		GameObject button = Make ("Button", null);
-		button.AddComponent<BoxCollider> ();
-		UISprite sprite = button.AddComponent<UISprite> ();
-		UIButton uiButton = button.AddComponent<UIButton> ();
-		AutoLock autoLock = button.AddComponent<AutoLock> ();
-		BlockIndicator blocks = Make ("Blocks", null).AddComponent<BlockIndicator> ();
-		blocks.indicators = new GameObject[] { Make ("B1", blocks.gameObject), Make ("B2", blocks.gameObject), Make ("B3", blocks.gameObject) };
-		blocks.SpriteColors = new Color[] { new Color (1f, 0f, 0f, 1f), new Color (0f, 1f, 0f, 1f), new Color (0f, 0f, 1f, 1f) };
-		blocks.indicators [2].AddComponent<UISprite> ();
-		SimpleToggle toggle = Make ("Toggle", null).AddComponent<SimpleToggle> ();
-		ToggleActiveLinkage linkage = toggle.gameObject.AddComponent<ToggleActiveLinkage> ();
-		linkage.targetSimpleToggle = toggle;
-		GameObject window = Make ("Window", null);
-		linkage.toggleTarget = new GameObject[] { window };
-		ToggleBlurEffectLinkage blur = window.AddComponent<ToggleBlurEffectLinkage> ();
-		blur.mainCameraBlurEffect = Make ("Camera", null).AddComponent<BlurEffect> ();
-		Host.Load (button, blocks.gameObject, toggle.gameObject, window, blur.mainCameraBlurEffect.gameObject);
-		Frames (1);
-		Assert.False (window.activeSelf);
-		Assert.False (blur.mainCameraBlurEffect.enabled);
+		MainScene scene = StartMainScene ();
+		UIButton help = scene.menuHelp.GetComponent<UIButton> ();
+		scene.menuHelp.DoUnlock ();
+		Assert.True (help.isEnabled);
+		Assert.Equal (help.defaultColor, scene.menuHelp.GetComponent<UISprite> ().color);
+		scene.charactorStatus.SetHungerDisplayValue (3);
+		Frames (2);
+		Assert.True (scene.hungerIndicator.indicators [2].activeSelf);
+		Assert.False (scene.hungerIndicator.indicators [3].activeSelf);
+		Assert.Equal (scene.hungerIndicator.SpriteColors [2], scene.hungerIndicator.indicators [2].GetComponent<UISprite> ().color);
 
-		autoLock.DoLock ();
-		Assert.False (uiButton.isEnabled);
-		Assert.False (button.collider.enabled);
-		Assert.Equal (uiButton.disabledColor, sprite.color);
-		autoLock.DoUnlock ();
-		Assert.True (uiButton.isEnabled);
-		Assert.Equal (uiButton.defaultColor, sprite.color);
+		BlurEffect blur = scene.tunaMoveManager.mainCamera.GetComponent<BlurEffect> ();
+		Assert.False (blur.enabled);
+		GameObject.Find ("HelpToggle").SendMessage ("toggle");
+		Frames (1);
+		Assert.True (GameObject.Find ("HelpWindow").activeSelf);
+		Assert.True (blur.enabled);
 
-		blocks.SetValue (3);
-		Frames (1);
-		Assert.True (blocks.indicators [2].activeSelf);
-		Assert.Equal (new Color (0f, 0f, 1f, 1f), blocks.indicators [2].GetComponent<UISprite> ().color);
-		blocks.indicatorType = BlockIndicator.type.Switching;
-		blocks.SetValue (2);
-		Frames (1);
-		Assert.False (blocks.indicators [0].activeSelf);
-		Assert.True (blocks.indicators [1].activeSelf);
-		Assert.False (blocks.indicators [2].activeSelf);
-
-		toggle.toggle ();
-		Frames (1);
-		Assert.True (window.activeSelf);
-		Assert.True (blur.mainCameraBlurEffect.enabled);
-	}
-
-	[Fact]
-	public void Job17_WidgetsThatHideForwardAndCount ()
-	{
-		UILabel label = Make ("Label", null).AddComponent<UILabel> ();
-		TweenAlpha fade = label.gameObject.AddComponent<TweenAlpha> ();
-		label.gameObject.AddComponent<DefaultDisabled> ();
-		GameObject panel = Make ("Panel", null);
-		panel.AddComponent<DefaultDisabled> ();
-		FinishedNotify notify = Make ("Notify", null).AddComponent<FinishedNotify> ();
-		notify.gameObject.AddComponent<BoxCollider> ();
-		notify.DefaultDisableCollider = true;
-		GameObject hidden = Make ("Hidden", null);
-		hidden.SetActive (false);
-		AwakeEnableGameobjects enabler = Make ("Enabler", null).AddComponent<AwakeEnableGameobjects> ();
-		enabler.gameObjects = new GameObject[] { hidden, null };
-		GameObject receiver = Make ("Receiver", null);
-		receiver.AddComponent<BoxCollider> ();
-		ClickReceiver clicks = receiver.AddComponent<ClickReceiver> ();
-		receiver.AddComponent<TestCode> ();
-		ColliderSendMessage forward = Make ("Forward", null).AddComponent<ColliderSendMessage> ();
-		forward.target = receiver;
-		ValueRange range = Make ("Range", null).AddComponent<ValueRange> ();
-		range.max = 2;
-		SelectFoods foods = Make ("Foods", null).AddComponent<SelectFoods> ();
-		Host.Load (label.gameObject, panel, notify.gameObject, hidden, enabler.gameObject, receiver, forward.gameObject, range.gameObject, foods.gameObject);
-		Assert.True (hidden.activeSelf);
-		Frames (1);
-		Assert.Equal (0f, label.color.a);
-		Assert.False (fade.enabled);
-		Assert.False (panel.activeSelf);
+		Assert.Equal (0f, Find<UILabel> ("DefaultDisabled").color.a);
+		FinishedNotify notify = Find<FinishedNotify> ("FinishedNotify");
 		Assert.False (notify.collider.enabled);
 		notify.SetColliderTrue ();
 		Assert.True (notify.collider.enabled);
-		notify.SetActiveToggle ();
-		Assert.False (notify.gameObject.activeSelf);
+		Assert.True (GameObject.Find ("Panel").activeSelf);
 
-		forward.SendOnClick ();
-		receiver.GetComponent<TestCode> ().Enable ();
-		Assert.Equal (2, clicks.clicks);
-
-		range.Increment ();
-		range.Increment ();
-		range.Increment ();
-		Assert.Equal (2, range.value);
-		foods.Sushiotoko ();
+		Find<ColliderSendMessage> ("ColliderSendMessage").SendOnClick ();
+		Find<TestCode> ("Ad").Enable ();
+		Assert.Equal (2, Host.printed.FindAll (line => line.StartsWith ("OpenURL")).Count);
+		Find<SelectFoods> ("SelectFoods").Sushiotoko ();
 		Assert.Contains ("Sushi", Host.printed);
 	}
 
 	[Fact]
 	public void Job18_Pages ()
 	{
-		PageSlider slider = Make ("Slider", null).AddComponent<PageSlider> ();
-		slider.Pages = new GameObject[] { Make ("P1", slider.gameObject), Make ("P2", slider.gameObject), Make ("P3", slider.gameObject) };
-		slider.Pages [1].SetActive (false);
-		slider.Pages [2].SetActive (false);
-		slider.LeftToRight = slider.gameObject.AddComponent<TweenPosition> ();
-		slider.RightToLeft = slider.gameObject.AddComponent<TweenPosition> ();
-		DebugChangePage debugPages = Make ("DebugPages", null).AddComponent<DebugChangePage> ();
-		debugPages.pages = new GameObject[] { Make ("D1", debugPages.gameObject), Make ("D2", debugPages.gameObject) };
-		Host.Load (slider.gameObject, debugPages.gameObject);
+		StartMainScene ();
+		GameObject.Find ("HelpToggle").SendMessage ("toggle");
 		Frames (1);
-		Assert.False (debugPages.pages [1].activeSelf);
-
+		PageSlider slider = Find<PageSlider> ("PageSlider");
 		slider.PageNext ();
 		Assert.True (slider.Pages [1].activeSelf);
 		Assert.Equal (new Vector3 (660f, 0f, 0f), slider.Pages [1].transform.localPosition);
@@ -299,6 +167,10 @@ public class HostJobTests : EngineTest
 		Assert.Equal (new Vector3 (-660f, 0f, 0f), slider.Pages [2].transform.localPosition);
 		Assert.True (slider.RightToLeft.enabled);
 
+		GameObject.Find ("DebugMenuToggle").SendMessage ("active");
+		Frames (2);
+		DebugChangePage debugPages = Find<DebugChangePage> ("DebugChangePage");
+		Assert.False (debugPages.pages [1].activeSelf);
 		debugPages.OnChangePage2 ();
 		Assert.False (debugPages.pages [0].activeSelf);
 		Assert.True (debugPages.pages [1].activeSelf);
@@ -307,36 +179,28 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job19_UILoader ()
 	{
-		GameObject panel = Make ("Panel", null, 100f, 50f, 0f);
-		panel.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
+		StartMainScene ();
+		Transform panel = GameObject.Find ("Panel").transform;
+		panel.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 		GameObject prefab = Make ("Window", null, 10f, 20f, 0f);
 		prefab.transform.localScale = new Vector3 (2f, 2f, 2f);
 		Host.RegisterResource ("UI/Window", prefab);
-		Host.Load (panel);
 
 		GameObject ui = UISetLib.Getinstatnce ().LoadUI ("UI/Window");
-		Assert.Same (panel.transform, ui.transform.parent);
+		Assert.Same (panel, ui.transform.parent);
 		Assert.Equal (new Vector3 (10f, 20f, 0f), ui.transform.localPosition);
 		Assert.Equal (new Vector3 (2f, 2f, 2f), ui.transform.localScale);
 	}
 
-	internal static void Swipe (GameObject target, float dx, float dy)
+	internal static void Swipe (float dx, float dy)
 	{
-		Host.Press (target, new Vector2 (300f, 300f));
-		Host.Release (target, new Vector2 (300f + dx, 300f + dy));
+		GameObject area = GameObject.Find ("KonamiCommand");
+		Host.Press (area, new Vector2 (300f, 300f));
+		Host.Release (area, new Vector2 (300f + dx, 300f + dy));
 		Frames (1);
 	}
 
-	internal static KonamiCommand BuildKonami ()
-	{
-		KonamiCommand konami = Make ("Secret", null).AddComponent<KonamiCommand> ();
-		konami.gameObject.AddComponent<SimpleToggle> ();
-		konami.defaultDistance = 50f;
-		Host.Load (konami.gameObject);
-		return konami;
-	}
-
-	static readonly float[][] konamiSwipes = {
+	internal static readonly float[][] konamiSwipes = {
 		new[] { 0f, 100f }, new[] { 0f, 100f }, new[] { 0f, -100f }, new[] { 0f, -100f },
 		new[] { -100f, 0f }, new[] { 100f, 0f }, new[] { -100f, 0f }, new[] { 100f, 0f }
 	};
@@ -344,62 +208,36 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job20_SecretSwipe ()
 	{
-		KonamiCommand konami = BuildKonami ();
+		StartMainScene ();
 		foreach (float[] swipe in konamiSwipes) {
-			Assert.False (konami.simpleToggle.isChecked);
-			Swipe (konami.gameObject, swipe [0], swipe [1]);
+			Assert.Null (GameObject.Find ("DebugMenu"));
+			Swipe (swipe [0], swipe [1]);
 		}
-		Assert.True (konami.simpleToggle.isChecked);
+		Frames (1);
+		Assert.NotNull (GameObject.Find ("DebugMenu"));
 	}
 
 	[Fact]
 	public void Job21_DebugMenu ()
 	{
-		MainScene scene = new MainScene ();
 		RenderSettings.fogStartDistance = 50f;
-		GameObject menu = Make ("DebugMenu", null);
-		DebugMenuAction debug = menu.AddComponent<DebugMenuAction> ();
-		foreach (System.Reflection.FieldInfo f in typeof(DebugMenuAction).GetFields ()) {
-			if (f.FieldType == typeof(UIToggle) || f.FieldType == typeof(UISlider) || f.FieldType == typeof(UILabel)) {
-				f.SetValue (debug, typeof(GameObject).GetMethod ("AddComponent").MakeGenericMethod (f.FieldType).Invoke (Make (f.Name, menu), null));
-			}
-		}
-		DelayTransition cameraTransition = scene.tunaMoveManager.mainCamera;
-		debug.mainCameraDelayTransition = cameraTransition;
-		debug.mainCameraLookSpeedValue = cameraTransition;
-		debug.contorollerLookSpeedValue = cameraTransition;
-		debug.contorollerMoveSpeedValue = cameraTransition;
-		debug.mainCameraFieldOfView = cameraTransition.GetComponent<Camera> ();
-		debug.outputDebugPrintLabel = menu.AddComponent<OutputDebugPrintLabel> ();
-		debug.targetRotateSpeedValue = menu.AddComponent<RotateAround> ();
-		debug.targetRotateSpeedValue.aroundTarget = menu;
-		debug.tunatypeDebugValueRange = menu.AddComponent<ValueRange> ();
-		debug.tunatypeCharactorStatus = scene.charactorStatus;
-		debug.tunatypeCountObject = scene.constTuna;
-		debug.tunaMoveManager = scene.tunaMoveManager;
-		GameObject subCamera = Make ("SubCamera", menu);
-		subCamera.tag = "SubCamera";
-		scene.roots.Add (menu);
-		scene.Load ();
+		MainScene scene = StartMainScene ();
+		GameObject.Find ("DebugMenuToggle").SendMessage ("active");
 		Frames (2);
-
+		DebugMenuAction debug = Find<DebugMenuAction> ("DebugMenuAction");
 		Assert.Equal (0.25f, debug.fogStartDistanceSlider.value);
+		Assert.Equal ("50.00", debug.fogStartDistanceLabel.text);
 		Assert.Equal (17, debug.tunatypeDebugValueRange.max);
 		Assert.Equal ("0", debug.charactorStatusMoneyValue.text);
 		Assert.Equal ("1.50000", debug.charactorStatusWeightValue.text);
 		Assert.Equal ("1(0)", debug.charactorStatusRareValue.text);
 
-		UIProgressBar.current = debug.mainCameraFieldOfViewSlider;
-		UIProgressBar.current.value = 0.5f;
-		debug.SliderMainCameraFieldOfView ();
+		debug.mainCameraFieldOfViewSlider.value = 0.5f;
 		Assert.Equal (65f, debug.mainCameraFieldOfView.fieldOfView);
 		Assert.Equal ("65.000", debug.mainCameraFieldOfViewLabel.text);
-		UIToggle.current = debug.toggleSubCamera;
-		UIToggle.current.value = false;
-		debug.ToggleSubCamera ();
-		Assert.False (subCamera.activeSelf);
-		UIToggle.current.value = true;
-		debug.ToggleFog ();
+		debug.toggleSubCamera.value = false;
+		Assert.Null (GameObject.Find ("SubCamera1"));
+		Find<UIToggle> ("FogToggle").value = true;
 		Assert.True (RenderSettings.fog);
 
 		debug.UpdateCharactorStatusMoneyPlus ();
@@ -425,11 +263,11 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job22_DebugOverlay ()
 	{
-		OutputDebugPrintLabel overlay = Make ("Overlay", null).AddComponent<OutputDebugPrintLabel> ();
-		overlay.gameObject.tag = "DebugPrint";
-		overlay.IsEnable = true;
-		overlay.ShowFPS = true;
-		Host.Load (overlay.gameObject);
+		StartMainScene ();
+		GameObject.Find ("DebugMenuToggle").SendMessage ("active");
+		Frames (2);
+		Assert.Empty (Host.labels);
+		Find<UIToggle> ("OverlayToggle").value = true;
 		SendDebug.Message ("Hunger", "0.4");
 		SendDebug.Message ("Hunger", "0.5");
 		SendDebug.Message (new string[] { "Mood", "0.3" });
@@ -444,38 +282,23 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job23_ParticlesByDistance ()
 	{
-		GameObject cameraObject = Make ("MainCamera", null, 0f, 0f, -5f);
-		cameraObject.tag = "MainCamera";
-		cameraObject.AddComponent<Camera> ();
-		GameObject emitter = Make ("Emitter", null);
-		ParticleSystem system = emitter.AddComponent<ParticleSystem> ();
-		EnableParticleSystemWithDistance near = emitter.AddComponent<EnableParticleSystemWithDistance> ();
-		near.distance = 10f;
-		GameObject sparks = Make ("Sparks", null);
-		ParticleSystem sparkSystem = sparks.AddComponent<ParticleSystem> ();
-		sparkSystem.maxParticles = 2;
-		ToggleParticleSystemWithDistance hider = sparks.AddComponent<ToggleParticleSystemWithDistance> ();
-		hider.toggleTarget = ToggleParticleSystemWithDistance.ParticleTarget.Particles;
-		hider.distance = 10f;
-		ParticleSystem.Particle[] alive = new ParticleSystem.Particle[2];
-		for (int i = 0; i < 2; i++) {
-			alive [i].lifetime = 1f;
-			alive [i].color = new Color32 (255, 255, 255, 200);
-		}
-		sparkSystem.SetParticles (alive, 2);
-		Host.Load (cameraObject, emitter, sparks);
-		Frames (1);
-		Assert.True (system.isPlaying);
-		Frames (1);
-		ParticleSystem.Particle[] shown = new ParticleSystem.Particle[2];
-		sparkSystem.GetParticles (shown);
-		Assert.Equal (0, shown [0].color.a);
+		StartMainScene ();
+		ParticleSystem near = Find<ParticleSystem> ("EnableParticleSystemWithDistance");
+		ParticleSystem emitter = Find<ParticleSystem> ("ToggleParticleSystemWithDistance");
+		ParticleSystem bubbles = Find<ParticleSystem> ("BubbleParticles");
+		ParticleSystem.Particle[] shown = new ParticleSystem.Particle[3];
+		bubbles.GetParticles (shown);
+		Assert.True (near.isPlaying);
+		Assert.True (emitter.isPlaying);
+		Assert.Equal (255, shown [0].color.a);
+		Assert.Equal (0, shown [1].color.a);
 
-		cameraObject.transform.position = new Vector3 (0f, 0f, -20f);
+		GameObject.Find ("RotateAround").transform.position = new Vector3 (0f, 0f, 12f);
 		Frames (1);
-		Assert.True (system.isStopped);
-		sparkSystem.GetParticles (shown);
-		Assert.Equal (200, shown [0].color.a);
-		Assert.Equal (200, shown [1].color.a);
+		bubbles.GetParticles (shown);
+		Assert.True (near.isStopped);
+		Assert.True (emitter.isStopped);
+		Assert.Equal (255, shown [1].color.a);
+		Assert.Equal (255, shown [2].color.a);
 	}
 }

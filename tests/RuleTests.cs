@@ -205,20 +205,21 @@ public class RuleTests : EngineTest
 	[Fact]
 	public void SecretSwipeStartsOverOnAWrongSwipeAndIgnoresAShortOne ()
 	{
-		KonamiCommand konami = HostJobTests.BuildKonami ();
+		StartMainScene ();
+		KonamiCommand konami = Find<KonamiCommand> ("KonamiCommand");
 		float[][] swipes = {
 			new[] { 0f, 100f }, new[] { 0f, 10f }, new[] { 0f, 100f }, new[] { 0f, -100f }, new[] { 0f, -100f },
 			new[] { -100f, 0f }, new[] { 100f, 0f }, new[] { -100f, 0f }, new[] { 100f, 0f }
 		};
 		foreach (float[] swipe in swipes) {
-			HostJobTests.Swipe (konami.gameObject, swipe [0], swipe [1]);
+			HostJobTests.Swipe (swipe [0], swipe [1]);
 		}
 		Assert.True (konami.simpleToggle.isChecked);
 
 		konami.simpleToggle.passive ();
 		swipes [1] = new[] { 100f, 0f };
 		foreach (float[] swipe in swipes) {
-			HostJobTests.Swipe (konami.gameObject, swipe [0], swipe [1]);
+			HostJobTests.Swipe (swipe [0], swipe [1]);
 		}
 		Assert.False (konami.simpleToggle.isChecked);
 	}
@@ -247,6 +248,10 @@ public class RuleTests : EngineTest
 		range.value = 1;
 		range.Decrement ();
 		Assert.Equal (1, range.value);
+		range.Increment ();
+		range.Increment ();
+		Assert.Equal (1, range.max);
+		Assert.Equal (1, range.value);
 	}
 
 	[Fact]
@@ -265,20 +270,25 @@ public class RuleTests : EngineTest
 		Frames (1);
 		Assert.Equal (0, blocks.value);
 		Assert.False (blocks.indicators [0].activeSelf);
+
+		blocks.indicatorType = BlockIndicator.type.Switching;
+		blocks.SetValue (2);
+		Frames (1);
+		Assert.False (blocks.indicators [0].activeSelf);
+		Assert.True (blocks.indicators [1].activeSelf);
 	}
 
 	[Fact]
 	public void AdThatFailsToFetchPrintsFailWhaleAndOpensNothing ()
 	{
-		Ad ad = Make ("Ad", null).AddComponent<Ad> ();
-		ad.GetSource = new Uri (System.IO.Path.Combine (System.IO.Path.GetTempPath (), Guid.NewGuid () + "-%PLATFORM%.json")).ToString ();
-		Host.Load (ad.gameObject);
-		Frames (1);
+		Environment.SetEnvironmentVariable ("AD_SOURCE", Guid.NewGuid () + "-%PLATFORM%.json");
+		StartMainScene ();
 		Assert.Contains (Host.printed, line => line.StartsWith ("Fail Whale!"));
-		ad.OnClick ();
+		Host.Click (GameObject.Find ("Ad"));
 		Assert.DoesNotContain (Host.printed, line => line.StartsWith ("OpenURL"));
 
-		TunaAd board = HostJobTests.BuildTunaAd (string.Empty);
+		TunaAd board = Find<TunaAd> ("TunaAd");
+		board.URL = string.Empty;
 		board.clicked ();
 		board.clicked ();
 		Assert.DoesNotContain (Host.printed, line => line.StartsWith ("OpenURL"));
