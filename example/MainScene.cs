@@ -528,6 +528,7 @@ public class MainScene
 			held [i].color = new Color32 (255, 255, 255, 255);
 		}
 		bubbles.SetParticles (held, 3);
+		bubbles.Play ();
 		ToggleParticleSystemWithDistance hider = bubbles.gameObject.AddComponent<ToggleParticleSystemWithDistance> ();
 		hider.toggleTarget = ToggleParticleSystemWithDistance.ParticleTarget.Particles;
 		hider.distance = 6f;
