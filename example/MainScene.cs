@@ -574,6 +574,7 @@ public class MainScene
 		slider.Pages = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
 			slider.Pages [i] = Make ("HelpPage" + (i + 1), slider.gameObject);
+			Make ("close", Make ("open", slider.Pages [i]));
 			slider.Pages [i].SetActive (i == 0);
 		}
 		slider.LeftToRight = Tween<TweenPosition> ("LeftToRight", slider.gameObject);
@@ -651,6 +652,9 @@ public class MainScene
 		debug.charactorStatusStemma = Label ("Stemma", d);
 
 		DebugChangePage pages = Make ("DebugChangePage", menu).AddComponent<DebugChangePage> ();
-		pages.pages = new GameObject[] { Make ("DebugPage1", pages.gameObject), Make ("DebugPage2", pages.gameObject) };
+		pages.pages = new GameObject[5];
+		for (int i = 0; i < 5; i++) {
+			pages.pages [i] = Make ("DebugPage" + (i + 1), pages.gameObject);
+		}
 	}
 }

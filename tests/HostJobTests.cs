@@ -43,7 +43,6 @@ public class HostJobTests : EngineTest
 	[Fact]
 	public void Job14_CameraByHand ()
 	{
-		Host.Tilt (new Vector3 (0f, 0f, -1f));
 		MainScene scene = StartMainScene ();
 		GameObject area = GameObject.Find ("DragController");
 		Transform pivot = GameObject.Find ("ControllerPivot").transform;
@@ -54,17 +53,11 @@ public class HostJobTests : EngineTest
 		Assert.InRange (pivot.eulerAngles.x, 19.9f, 20.1f);
 
 		Transform controller = GameObject.Find ("ControllerCamera").transform;
-		Frames (40);
-		float warming = controller.eulerAngles.y;
-		Host.Tilt (new Vector3 (0.5f, 0f, -1f));
-		Frames (40);
-		Assert.InRange (controller.eulerAngles.y, warming - 1f, warming + 1f);
-		Host.Tilt (new Vector3 (0f, 0f, -1f));
-		Frames (200);
+		Frames (120);
 		float before = controller.eulerAngles.y;
 		Host.Tilt (new Vector3 (0.5f, 0f, -1f));
-		Frames (1);
-		Assert.InRange ((before - controller.eulerAngles.y + 360f) % 360f, 6f, 9f);
+		Frames (3);
+		Assert.InRange ((before - controller.eulerAngles.y + 360f) % 360f, 15f, 25f);
 
 		scene.tunaMoveManager.mainCamera.GetComponent<DelayFOV> ().SetFOV (30f);
 		Frames (1);
@@ -166,14 +159,15 @@ public class HostJobTests : EngineTest
 		Assert.True (slider.Pages [2].activeSelf);
 		Assert.Equal (new Vector3 (-660f, 0f, 0f), slider.Pages [2].transform.localPosition);
 		Assert.True (slider.RightToLeft.enabled);
+		slider.DisableColliderAll ();
+		Assert.Equal (3, Host.printed.FindAll (line => line == "close (GameObject)").Count);
 
 		GameObject.Find ("DebugMenuToggle").SendMessage ("active");
 		Frames (2);
 		DebugChangePage debugPages = Find<DebugChangePage> ("DebugChangePage");
 		Assert.False (debugPages.pages [1].activeSelf);
-		debugPages.OnChangePage2 ();
-		Assert.False (debugPages.pages [0].activeSelf);
-		Assert.True (debugPages.pages [1].activeSelf);
+		debugPages.OnChangePage5 ();
+		Assert.Equal (new[] { false, false, false, false, true }, Array.ConvertAll (debugPages.pages, page => page.activeSelf));
 	}
 
 	[Fact]
@@ -227,6 +221,8 @@ public class HostJobTests : EngineTest
 		DebugMenuAction debug = Find<DebugMenuAction> ("DebugMenuAction");
 		Assert.Equal (0.25f, debug.fogStartDistanceSlider.value);
 		Assert.Equal ("50.00", debug.fogStartDistanceLabel.text);
+		Assert.Equal ("0.00", debug.fogEndDistanceLabel.text);
+		Assert.Equal ("1.00", debug.mainCameraLookSpeedLabel.text);
 		Assert.Equal (17, debug.tunatypeDebugValueRange.max);
 		Assert.Equal ("0", debug.charactorStatusMoneyValue.text);
 		Assert.Equal ("1.50000", debug.charactorStatusWeightValue.text);

@@ -91,7 +91,7 @@ public class UIToggle : MonoBehaviour
 	}
 }
 
-/// <summary>The value stays within 0 and 1; a new value runs onChange with current set to this bar.</summary>
+/// <summary>The value stays within 0 and 1; a new value, and the start, run onChange with current set to this bar.</summary>
 public class UIProgressBar : MonoBehaviour
 {
 	/// <summary>The bar whose change callback is running.</summary>
@@ -109,11 +109,22 @@ public class UIProgressBar : MonoBehaviour
 				return;
 			}
 			amount = clamped;
-			UIProgressBar previous = current;
-			current = this;
-			EventDelegate.Execute (onChange);
-			current = previous;
+			Changed ();
 		}
+	}
+
+	/// <summary>onChange runs once at start too, so what it fills shows the first value.</summary>
+	void Start ()
+	{
+		Changed ();
+	}
+
+	void Changed ()
+	{
+		UIProgressBar previous = current;
+		current = this;
+		EventDelegate.Execute (onChange);
+		current = previous;
 	}
 }
 

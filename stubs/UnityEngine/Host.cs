@@ -37,7 +37,7 @@ namespace UnityEngine
 			Time.deltaTime = 0f;
 			Time.timeScale = 1f;
 			Input.pointer = Vector3.zero;
-			Input.tilt = Vector3.zero;
+			Input.tilt = new Vector3 (0f, 0f, -1f);
 			Input.pressFrame = -1;
 			lastPoint = new Vector2 (0f, 0f);
 			RenderSettings.fog = false;

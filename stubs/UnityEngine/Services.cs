@@ -18,7 +18,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Vector3 pointer;
-		internal static Vector3 tilt;
+		// A phone lying flat reads (0, 0, -1).
+		internal static Vector3 tilt = new Vector3 (0f, 0f, -1f);
 		internal static int pressFrame = -1;
 
 		public static Vector3 mousePosition { get { return pointer; } }
