@@ -13,14 +13,15 @@ public class AndroidTextIntent : MonoBehaviour
 		AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject> ("currentActivity");
 		
 		AndroidJavaObject intent = new AndroidJavaObject ("android.content.Intent");
-		intent.Call<AndroidJavaObject> ("setAction", "android.intent.action.SEND");
+		intent.Call<AndroidJavaObject> ("setAction", "android.intent.action.SEND").Dispose ();
 		
-		intent.Call<AndroidJavaObject> ("setType", "text/plain");
-		intent.Call<AndroidJavaObject> ("putExtra", "android.intent.extra.TEXT", text);
+		intent.Call<AndroidJavaObject> ("setType", "text/plain").Dispose ();
+		intent.Call<AndroidJavaObject> ("putExtra", "android.intent.extra.TEXT", text).Dispose ();
 		
 		currentActivity.Call ("startActivity", intent);
 		
 		intent.Dispose ();
 		currentActivity.Dispose ();
+		playerClass.Dispose ();
 	}
 }

@@ -30,6 +30,7 @@ public class BlockIndicator : MonoBehaviour
 
 	void Start ()
 	{
+		value = Mathf.Clamp (value, 0, indicators.Length);
 		UpdateBlockIndicator ();
 	}
 

@@ -105,15 +105,15 @@ public class DelayTransition : MonoBehaviour {
 		// Each frame moves by a fraction of the remaining offset. With MoveSpeed 1 at 60 fps that
 		// is about 1/60 of the gap. A MoveSpeed of 0 or below applies the whole offset at once.
 		if(MoveSpeed > 0.0f) {
-			ControllPosition.transform.Translate(pos * MoveSpeed * Time.deltaTime);
+			ControllPosition.transform.Translate(pos * MoveSpeed * Time.deltaTime, Space.World);
 		}else {
-			ControllPosition.transform.Translate(pos);
+			ControllPosition.transform.Translate(pos, Space.World);
 		}
 	}
 
 	// @return void 
 	void UpdateDistanceRotate() {
-		if(TargetPosition == null || ControllPosition == null) {
+		if(TargetRotate == null || ControllRotate == null) {
 			return;
 		}
 		// 目的地との距離

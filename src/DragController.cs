@@ -23,10 +23,6 @@ public class DragController : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		if (!IsEnable) {
-			return;
-		}
-		
 		if (targetObject == null) {
 			return;
 		}
@@ -37,7 +33,7 @@ public class DragController : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (DebugPrint && IsEnable) {
+		if (DebugPrint && IsEnable && TrackingObject != null) {
 			SendDebug.Message (new string[ 2 ] { "CameraEulerAngles", TrackingObject.eulerAngles.ToString () });
 		}
 	}

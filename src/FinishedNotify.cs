@@ -58,9 +58,7 @@ public class FinishedNotify : MonoBehaviour
 	public void SetActiveToggle ()
 	{
 		UpdateTarget ();
-		// This reads activeInHierarchy, so an object under an inactive parent is set active rather
-		// than inactive.
-		targetGameObject.SetActive (!targetGameObject.activeInHierarchy);
+		targetGameObject.SetActive (!targetGameObject.activeSelf);
 	}
 	
 	public void SetColliderTrue ()

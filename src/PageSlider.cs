@@ -34,6 +34,10 @@ public class PageSlider : MonoBehaviour
 
 	public void PagePrev ()
 	{
+		// A page still sliding out from the last change is hidden before the next one.
+		if (prevPage != nowPage) {
+			Passive (prevPage);
+		}
 		prevPage = nowPage;
 		// From page 0, Prev wraps to the last page. From the last page, Next wraps to 0.
 		if (nowPage == 0) {
@@ -47,6 +51,10 @@ public class PageSlider : MonoBehaviour
 
 	public void PageNext ()
 	{
+		// A page still sliding out from the last change is hidden before the next one.
+		if (prevPage != nowPage) {
+			Passive (prevPage);
+		}
 		prevPage = nowPage;
 		if (nowPage >= Pages.Length - 1) {
 			nowPage = 0;

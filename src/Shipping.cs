@@ -136,7 +136,7 @@ public class Shipping : MonoBehaviour {
 		newMaguro.SetActive(true);
 		
 		// 売却金額はintを超えるのでlong
-		selloutPrice = Mathf.FloorToInt(charactorStatus.GetRareDisplayValue() * charactorStatus.GetWeightValue() * Random.Range(0.8f, 1.2f)) * 10000;
+		selloutPrice = (long)Mathf.FloorToInt(charactorStatus.GetRareDisplayValue() * charactorStatus.GetWeightValue() * Random.Range(0.8f, 1.2f)) * 10000;
 		// With 300000 before this step, Chara_002 gets 300 and Chara_003 gets 1500.
 		if (charactorStatus.tunaType == ConstTuna.TunaType.Chara_002) {
 			// 最下値

@@ -142,6 +142,11 @@ public class TabeneCoin : MonoBehaviour {
 
 		// ベント内のコインを1つ取得する
 		foreach(Transform child in vent.transform) {
+			// The coin that DelayAddCoin has yet to show is left in the vent, and the count put back.
+			if(!child.gameObject.activeSelf) {
+				count++;
+				break;
+			}
 			if(child.gameObject.GetComponent<TabeneCoinSetting>() != null) {
 				
 				// コイン数値をステータスに加算する

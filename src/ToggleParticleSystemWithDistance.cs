@@ -96,7 +96,7 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 				case ParticleTarget.Particles :
 					
 					
-					particlesystem.GetParticles(particles);
+					int count = particlesystem.GetParticles(particles);
 					
 					int i = 0;
 					foreach(ParticleSystem.Particle p in particles) {
@@ -106,7 +106,12 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 						Result = Processing(Diff);
 
 
-						if(p.lifetime <= 0.0f) continue;
+						// Entries past the live count are left from earlier frames, so they are skipped
+						// as dead ones are.
+						if(p.lifetime <= 0.0f || i >= count) {
+							i++;
+							continue;
+						}
 
 
 						// Firing makes the alpha get saved only once per hide; saving again on a
@@ -141,8 +146,8 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 					}
 					
 					// Particle is a struct, so the edits above only take effect once the array is
-					// written back.
-					particlesystem.SetParticles(particles, particleSystem.maxParticles);
+					// written back, the live ones only.
+					particlesystem.SetParticles(particles, count);
 				
 					break;
 					

@@ -72,7 +72,7 @@ public class TunaAnimationManager : MonoBehaviour {
 		if(! isFirst) {
 			
 			// Example: yaw going from 10 to 12 with deltaTime 0.02 gives 0.04.
-			rotateCoefficientY = (NewRotate.y - prevRotateY)* Time.deltaTime;
+			rotateCoefficientY = Mathf.DeltaAngle(prevRotateY, NewRotate.y)* Time.deltaTime;
 			
 			rotateLog[rotateLogKey] = rotateCoefficientY;
 			rotateLogKey++;

@@ -87,6 +87,8 @@ public class HostJobTests : EngineTest
 		Assert.True (Vector3.Distance (point, controller.position) < far - 0.5f);
 		Frames (1);
 		Assert.True (controller.eulerAngles.y > 180f);
+		Frames (100);
+		Assert.True (Vector3.Distance (point, controller.position) < 0.5f);
 	}
 
 	[Fact]
@@ -296,5 +298,9 @@ public class HostJobTests : EngineTest
 		Assert.True (emitter.isStopped);
 		Assert.Equal (255, shown [1].color.a);
 		Assert.Equal (255, shown [2].color.a);
+
+		bubbles.SetParticles (shown, 1);
+		Frames (1);
+		Assert.Equal (1, bubbles.GetParticles (shown));
 	}
 }

@@ -187,6 +187,13 @@ public class MainSceneJobTests : EngineTest
 		Assert.False (animator.GetBool ("right"));
 		Assert.Equal (10f, animator.speed);
 
+		// The fish's own 270 under its holder: 89 and 91 turn it from 359 to 1.
+		scene.tunaDelayTransition.ControllRotate.transform.localRotation = Quaternion.Euler (0f, 89f, 0f);
+		Frames (12);
+		scene.tunaDelayTransition.ControllRotate.transform.localRotation = Quaternion.Euler (0f, 91f, 0f);
+		Frames (1);
+		Assert.False (animator.GetBool ("left") || animator.GetBool ("right"));
+
 		scene.tunaAnimationManager.TurnAte ();
 		scene.tunaAnimationManager.TurnLove ();
 		Assert.True (animator.GetBool ("ate"));
@@ -228,6 +235,13 @@ public class MainSceneJobTests : EngineTest
 		Assert.Empty (Children (shipping.shippingSceneObjectNormalTunaBox));
 		Assert.Equal ("Chara_002", scene.nameLabel.text);
 		Assert.True (scene.menuBook.GetComponent<UIButton> ().isEnabled);
+
+		scene.charactorStatus.tunaType = ConstTuna.TunaType.Chara_007;
+		scene.charactorStatus.AddRareValue (200);
+		scene.charactorStatus.SetWeightDisplayValue (100000f);
+		long money = (long)scene.charactorStatus.GetMoneyValue ();
+		shipping.DoShipping ();
+		Assert.InRange ((long)scene.charactorStatus.GetMoneyValue () - money, 4000000000, 6000000000);
 	}
 
 	[Fact]

@@ -308,6 +308,15 @@ namespace UnityEngine
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
+		public static int Clamp (int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
+
+		/// <summary>The shortest turn from current to target, in -180..180.</summary>
+		public static float DeltaAngle (float current, float target)
+		{
+			float delta = ((target - current) % 360f + 360f) % 360f;
+			return delta > 180f ? delta - 360f : delta;
+		}
+
 		internal static float Clamp01 (float f) { return f < 0f ? 0f : (f > 1f ? 1f : f); }
 	}
 

@@ -235,6 +235,12 @@ namespace UnityEngine
 		}
 	}
 
+	public enum Space
+	{
+		World,
+		Self
+	}
+
 	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
@@ -315,7 +321,12 @@ namespace UnityEngine
 
 		public void Translate (Vector3 translation)
 		{
-			position = position + rotation * translation;
+			Translate (translation, Space.Self);
+		}
+
+		public void Translate (Vector3 translation, Space relativeTo)
+		{
+			position = position + (relativeTo == Space.World ? translation : rotation * translation);
 		}
 
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
