@@ -319,11 +319,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 		}
 
-		public void Translate (Vector3 translation)
-		{
-			Translate (translation, Space.Self);
-		}
-
 		public void Translate (Vector3 translation, Space relativeTo)
 		{
 			position = position + (relativeTo == Space.World ? translation : rotation * translation);
