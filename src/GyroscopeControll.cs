@@ -21,7 +21,7 @@ public class GyroscopeControll : MonoBehaviour
 	float AngleMaxUpper = 340f;
 		
 	float AngleCorrect = 90f;
-	Vector3 Prev = new Vector3 (0f, 0f, 0f);
+	Vector3 Prev = Vector3.zero;
 	
 	public bool DebugPrint;
 	string print;

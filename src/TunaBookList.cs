@@ -50,7 +50,7 @@ public class TunaBookList : MonoBehaviour {
 		g.transform.parent = setTunaParent.transform;
 		g.transform.localPosition = Vector3.zero;
 		g.transform.localRotation = Quaternion.Euler(new Vector3(0,180f,0));
-		g.transform.localScale = new Vector3(1,1,1);
+		g.transform.localScale = Vector3.one;
 		// TrailRendererとParticleSystemを止める
 		foreach(Transform obj in g.transform) {
 			TrailRenderer TR = obj.gameObject.GetComponent<TrailRenderer>();

@@ -56,6 +56,7 @@ namespace UnityEngine
 		}
 
 		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
 		internal static Vector3 up { get { return new Vector3 (0f, 1f, 0f); } }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
