@@ -38,7 +38,7 @@ public class Ad : MonoBehaviour
 		//取得開始
 		Loaded = false;
 		
-		string url = GetSource.ToString ();
+		string url = GetSource;
 		string replace = string.Empty;
 		
 		//プラットフォーム別変換

@@ -53,7 +53,6 @@ public class BlockIndicator : MonoBehaviour
 		if (value != prev) {
 			int val = value;
 			prev = value;
-			val = value;
 			
 			if (val < 0) {
 				val = 0;

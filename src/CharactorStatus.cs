@@ -283,9 +283,7 @@ public class CharactorStatus : MonoBehaviour
 
 		foreach (GameObject tuna in constTuna.TunaPrefab) {
 			TunaSetting tunaSetting = GetTunaSetting (tuna);
-			string keyName = string.Empty;
-
-            keyName = GetTunaDiscoveryKeyName (tuna);
+			string keyName = GetTunaDiscoveryKeyName (tuna);
 			// Per-fish keys are read only if present, so fish never saved keep their prefab
 			// defaults.
 			if (PlayerPrefs.HasKey (keyName))
@@ -318,9 +316,7 @@ public class CharactorStatus : MonoBehaviour
 
 		foreach (GameObject tuna in constTuna.TunaPrefab) {
 			TunaSetting tunaSetting = GetTunaSetting (tuna);
-			string keyName = string.Empty;
-			
-			keyName = GetTunaDiscoveryKeyName (tuna);
+			string keyName = GetTunaDiscoveryKeyName (tuna);
 			PlayerPrefs.SetInt (keyName, tunaSetting.GetDiscovery () == true?1:0);
 			
 			keyName = GetTunaMaximumWeightKeyName (tuna);
@@ -415,8 +411,7 @@ public class CharactorStatus : MonoBehaviour
 			menuHelpToggle.active ();
 		}
 
-		float elapsedTime;
-		elapsedTime = Time.deltaTime;
+		float elapsedTime = Time.deltaTime;
 
 		// On return from pause the absence is replayed before this frame's normal update.
 		if (savedTimeManager.isPauseResume () == true) {
@@ -1019,12 +1014,8 @@ public class CharactorStatus : MonoBehaviour
 
 	public string GetMoneyDisplayValue (long val)
 	{
-		string result = string.Empty;
-		
 		// Formats with thousands separators, for example 1234567 becomes "1,234,567円".
-		result = string.Format ("{0:#,##0}", val) + "円";
-		
-		return result.ToString ();
+		return string.Format ("{0:#,##0}", val) + "円";
 	}
 	
 	public void AddMoneyDisplayValue (long val)
