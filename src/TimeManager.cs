@@ -215,11 +215,10 @@ public class TimeManager : MonoBehaviour
     public void ResetPauseResume(){     onPauseResume = false;      }   // OnPauseをリセット
 
     /* DatetimeToString用Enum　データ型の表記,(str) */
+    /// <summary>
+    /// Each value maps to a format string in DatetimeToString. Hour uses 24-hour "HH".
+    /// </summary>
     enum DateTimeStringFormat { Year,       // yyyy
-                                /// <summary>
-                                /// Each value maps to a format string in DatetimeToString. Hour
-                                /// uses 24-hour "HH".
-                                /// </summary>
                                 Month,      // MM
                                 Day,        // dd
                                 Hour,       // HH

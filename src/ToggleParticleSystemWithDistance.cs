@@ -27,7 +27,7 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 	ParticleSystem particlesystem = null;
 	ParticleSystem.Particle[] particles;
 	
-	byte[] particlesColorAplha;
+	byte[] particlesColorAlpha;
 	bool[] Firing;
 	
 	bool Enabled = true;
@@ -58,14 +58,14 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 		
 		particles       = new ParticleSystem.Particle[particleSystem.maxParticles];
 		Firing          = new bool[particleSystem.maxParticles];
-		particlesColorAplha  = new byte[particleSystem.maxParticles];
+		particlesColorAlpha  = new byte[particleSystem.maxParticles];
 		
 		
 		int i = 0;
-		foreach(byte j in particlesColorAplha) {
+		foreach(byte j in particlesColorAlpha) {
 			Firing[i] = false;
 			// Maps startColor alpha from 0–1 to 0–255 and truncates, e.g. 0.5 gives 127.
-			particlesColorAplha[i] = (byte)( particlesystem.startColor.a * 0xff );
+			particlesColorAlpha[i] = (byte)( particlesystem.startColor.a * 0xff );
 			i++;
 		}
 		
@@ -120,7 +120,7 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 							Color32 col = particles[i].color;
 							
 							// Keep the current alpha so the branch below can restore it.
-							particlesColorAplha[i] = col.a;
+							particlesColorAlpha[i] = col.a;
 							col.a = 0x0;
 							
 							particles[i].color = col;
@@ -134,7 +134,7 @@ public class ToggleParticleSystemWithDistance : MonoBehaviour {
 						if(!Result) {
 							Color32 col = particles[i].color;
 							
-							col.a = particlesColorAplha[i];
+							col.a = particlesColorAlpha[i];
 							
 							particles[i].color = col;
 							
