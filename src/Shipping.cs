@@ -111,14 +111,14 @@ public class Shipping : MonoBehaviour {
 		shippingSound = bgmShippingRare1;
 
 		// 体重情報
-		TunaSetting tunaType = charactorStatus.GetTunaSetting(charactorStatus.tunaType);
-		resultName.text = tunaType.name;
+		TunaSetting tunaSetting = charactorStatus.GetTunaSetting(charactorStatus.tunaType);
+		resultName.text = tunaSetting.name;
 		if (charactorStatus.tunaType == ConstTuna.TunaType.Chara_021) {
 			shippingSceneObject = shippingSceneObjectUltimate;
 			tunaBoxObject = shippingSceneObjectUltimateTunaBox;
 			shippingSound = bgmShippingRare3;
 
-		} else if (tunaType.rare == TunaSetting.RareRank.RARE5) {
+		} else if (tunaSetting.rare == TunaSetting.RareRank.RARE5) {
 			shippingSceneObject = shippingSceneObjectExpensive;
 			tunaBoxObject = shippingSceneObjectExpensiveTunaBox;
 			shippingSound = bgmShippingRare2;	
@@ -148,9 +148,9 @@ public class Shipping : MonoBehaviour {
 		}
 
 		// 体重情報及びSelloutPrice情報
-		tunaType.UpdateWeight(charactorStatus.GetWeightValue());
+		tunaSetting.UpdateWeight(charactorStatus.GetWeightValue());
 		// The sale record is stored before the money is added.
-		tunaType.UpdateSelloutPrice(selloutPrice);
+		tunaSetting.UpdateSelloutPrice(selloutPrice);
 		
 		// レアは★表記 ステータス更新
 		resultRare.SetValue(charactorStatus.GetRareDisplayValue());

@@ -101,15 +101,15 @@ public class TabeneCoin : MonoBehaviour {
 		}
 		
 		float max = 0;
-		int maxWeight = 0;
+		int maxWeightIndex = 0;
 		for(int i = 0; i < coinWeight.Length; i++) {
 			if(pWeight[i] > max) {
 				max = pWeight[i];
-				maxWeight = i;
+				maxWeightIndex = i;
 			}
 		}
 		
-		return maxWeight;
+		return maxWeightIndex;
 	}
 	
 	public void DelayAddCoin() {

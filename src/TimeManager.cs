@@ -196,8 +196,8 @@ public class TimeManager : MonoBehaviour
         // Text from ToString() has no offset, so Parse gives Kind Unspecified and ToBinary equals
         // Ticks. A tick is 100 ns, so dividing by 10,000,000 gives whole seconds, truncated toward
         // zero.
-        long ticks = (_startTime.ToBinary() - _endTime.ToBinary()) / TimeSpan.TicksPerSecond; // 差を秒で算出(10000000 One Second) // 本当はTimeSpan構造体で出来るが、DateTime型を使ってみたかったので
-        return ticks;   }   // DateTime型でstartTime - endTimeの値を秒で取得する
+        long seconds = (_startTime.ToBinary() - _endTime.ToBinary()) / TimeSpan.TicksPerSecond; // 差を秒で算出(10000000 One Second) // 本当はTimeSpan構造体で出来るが、DateTime型を使ってみたかったので
+        return seconds;   }   // DateTime型でstartTime - endTimeの値を秒で取得する
 
     private void OnApplicationQuit(){ SetSaveData();    }   // ゲームが終了された時に、現在時刻のデータを保存する関数を実行
 
