@@ -11,7 +11,7 @@ public class FoodAnimationManager : MonoBehaviour {
 	public DelayTransition tunaDelayTransition;
 	/** @brief カメラのディレイ制御用. */
 	public DelayTransition mainCameraDelayTransition;
-	/** @brief TunaetusData制御用.*/
+	/** @brief TunaStatus制御用.*/
 	public CharactorStatus tunaCharactorStatus;
 	/** @brief Spawnから動かすオブジェクト用. */
 	public TweenPosition foodFallAnimation;
